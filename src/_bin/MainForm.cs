@@ -815,6 +815,14 @@ namespace corner {
 			Update();
 		}
 
+		private void menuStartOne_Click(object sender, System.EventArgs e)
+		{
+			humanside=2;
+			compside=1; //ходы стороны 1 получают свою строку в списке
+			NewGame(true);
+			timer.Enabled=true;
+		}
+
 		private void menuLoad_Click(object sender, System.EventArgs e)
 		{
 			Opendlg.InitialDirectory=".\\save";
@@ -871,6 +879,7 @@ namespace corner {
 					if ((this.aiturn.Stopped))
 					{
 					this.IsWin();
+					if (this.compwin) { this.timer.Enabled=false; return; }
 					this.turncount++;
 					this.WhoThink=compside;
 					aiturn.SetParams(compside,WhoThink,depth);
