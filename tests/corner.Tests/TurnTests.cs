@@ -8,18 +8,21 @@ using static Ui;
 // Поиск хода, как его ведет MainForm: SetParams, SetStartPosition, StartCalculation, Stopped, ReturnBestTurn, ReturnTree.
 public class TurnTests
 {
-	// Начальная расстановка: 1 - левый верхний угол, 2 - правый нижний.
-	static int[,] StartDesk()
+	// Угол 4x3 слева вверху - стороне top, справа внизу - стороне bottom.
+	static int[,] Corners(int top, int bottom)
 	{
 		var d = new int[10, 10];
 		for (int x = 1; x <= 4; x++)
 			for (int y = 1; y <= 3; y++)
 			{
-				d[x, y] = 1;
-				d[x + 4, y + 5] = 2;
+				d[x, y] = top;
+				d[x + 4, y + 5] = bottom;
 			}
 		return d;
 	}
+
+	// Начальная расстановка.
+	static int[,] StartDesk() => Corners(1, 2);
 
 	static Turn Think(int[,] desk, int side = 2, int depth = 100, int mem = 1000000, Action<Turn> setup = null)
 	{
@@ -41,6 +44,8 @@ public class TurnTests
 		return (x1, y1, x2, y2);
 	}
 
+	static (int x1, int y1, int x2, int y2) Best(Turn t) => Cells(t, t.ReturnBestTurn());
+
 	[Fact]
 	public void ComputerAnswersWithALegalMoveAndListsItsCandidates()
 	{
@@ -48,7 +53,7 @@ public class TurnTests
 		desk[4, 3] = 0; desk[5, 3] = 1; // d6 - e6
 		var t = Think(desk);
 		var best = t.ReturnBestTurn();
-		var m = Cells(t, best);
+		var m = Best(t);
 		Assert.Equal(2, desk[m.x1, m.y1]);
 		Assert.Equal(0, desk[m.x2, m.y2]);
 		Assert.True(t.depth >= 2);
@@ -71,13 +76,7 @@ public class TurnTests
 	// Эндшпиль стороны 2: 11 шашек в углу, двенадцатая рядом с пустой клеткой d6.
 	static int[,] EndDesk()
 	{
-		var d = new int[10, 10];
-		for (int x = 1; x <= 4; x++)
-			for (int y = 1; y <= 3; y++)
-			{
-				d[x, y] = 2;
-				d[x + 4, y + 5] = 1;
-			}
+		var d = Corners(2, 1);
 		d[4, 3] = 0;
 		d[4, 4] = 2;
 		return d;
@@ -88,7 +87,7 @@ public class TurnTests
 	{
 		var t = Think(EndDesk());
 		Assert.True(t.endspiele[2]);
-		Assert.Equal((4, 4, 4, 3), Cells(t, t.ReturnBestTurn()));
+		Assert.Equal((4, 4, 4, 3), Best(t));
 		Assert.True(t.ReturnBestTurnWeight() >= 5000);
 	}
 
@@ -101,7 +100,7 @@ public class TurnTests
 		var always = Think(desk, setup: t => t.SetZevok(true, 100));
 		Assert.NotEqual(never.ReturnBestTurn(), always.ReturnBestTurn());
 		var tree = always.ReturnTree(1);
-		Assert.Contains(always.ReturnBestTurn(), new int[tree[0, 0]].Select((_, i) => tree[i + 1, 0]));
+		Assert.Contains(always.ReturnBestTurn(), Enumerable.Range(1, tree[0, 0]).Select(i => tree[i, 0]));
 	}
 
 	[Fact]
@@ -120,8 +119,7 @@ public class TurnTests
 			bool alive = th.IsAlive;
 			Assert.False(alive);
 			Assert.True(t.Stopped);
-			var m = Cells(t, t.ReturnBestTurn());
-			Assert.Equal(2, StartDesk()[m.x1, m.y1]);
+			Assert.Equal(2, StartDesk()[Best(t).x1, Best(t).y1]);
 		}
 	}
 
@@ -130,7 +128,7 @@ public class TurnTests
 	{
 		var t = Think(StartDesk(), mem: 100);
 		Assert.InRange(t.WriteIndex, 1, 99);
-		Assert.Equal(2, StartDesk()[Cells(t, t.ReturnBestTurn()).x1, Cells(t, t.ReturnBestTurn()).y1]);
+		Assert.Equal(2, StartDesk()[Best(t).x1, Best(t).y1]);
 	}
 
 	[Fact]
@@ -159,12 +157,10 @@ public class TurnTests
 	[Fact]
 	public void OneModeSearchesOnlyOwnMovesOnEveryLevel()
 	{
-		var desk = StartDesk();
-		for (int x = 5; x <= 8; x++)
-			for (int y = 6; y <= 8; y++) desk[x, y] = 0;
+		var desk = Corners(1, 0);
 		var t = Think(desk, side: 1, depth: 3, setup: a => a.OneMode = true);
 		var levels = Get<int[]>(t, "TreeLevels");
 		Assert.True(levels[2] > levels[1]);
-		Assert.Equal(1, desk[Cells(t, t.ReturnBestTurn()).x1, Cells(t, t.ReturnBestTurn()).y1]);
+		Assert.Equal(1, desk[Best(t).x1, Best(t).y1]);
 	}
 }

@@ -210,45 +210,33 @@ public class WindowTests
 		}
 	}
 
-	static void SetCorner(MainForm f, int side, int x1, int x2, int y1, int y2)
+	// Ставит шашки сторон 1 и 2 в прямоугольники {x1, x2, y1, y2} и возвращает сообщение IsWin.
+	static string Outcome(MainForm f, Answer a, int[] one, int[] two)
 	{
-		for (int x = x1; x <= x2; x++)
-			for (int y = y1; y <= y2; y++)
-				f.desk[x, y, 1] = side;
+		Call(f, "NewGame", false);
+		Ai(f).endspiele[2] = true;
+		for (int x = 1; x <= 8; x++)
+			for (int y = 1; y <= 8; y++)
+				f.desk[x, y, 1] = x >= one[0] && x <= one[1] && y >= one[2] && y <= one[3] ? 1
+					: x >= two[0] && x <= two[1] && y >= two[2] && y <= two[3] ? 2 : 0;
+		int n = a.Messages.Count;
+		Call(f, "IsWin");
+		Pump(() => a.Messages.Count > n);
+		return a.Messages[n];
 	}
 
 	[Fact]
 	public void WinLossAndDrawMessages()
 	{
+		int[] home = { 1, 4, 1, 3 }, far = { 5, 8, 6, 8 }, middle = { 1, 4, 4, 6 };
 		using (var f = Start())
 		using (var a = new Answer())
 		{
-			Ai(f).endspiele[2] = true;
-			SetCorner(f, 0, 1, 8, 1, 8);
-			SetCorner(f, 1, 1, 4, 4, 6);
-			SetCorner(f, 2, 1, 4, 1, 3);
-			Call(f, "IsWin");
-			Pump(() => a.Messages.Count == 1);
-			Assert.StartsWith("Мой алгоритм безупречен", a.Messages[0]);
-
-			Call(f, "NewGame", false);
-			Ai(f).endspiele[2] = true;
-			SetCorner(f, 0, 1, 8, 1, 8);
-			SetCorner(f, 2, 1, 4, 1, 3);
-			SetCorner(f, 1, 5, 8, 6, 8);
-			Call(f, "IsWin");
-			Pump(() => a.Messages.Count == 2);
-			Assert.Equal("Ничья!", a.Messages[1]);
+			Assert.StartsWith("Мой алгоритм безупречен", Outcome(f, a, middle, home));
+			Assert.Equal("Ничья!", Outcome(f, a, far, home));
 
 			// После вашей победы компьютер доигрывает сам.
-			Call(f, "NewGame", false);
-			Ai(f).endspiele[2] = true;
-			SetCorner(f, 0, 1, 8, 1, 8);
-			SetCorner(f, 1, 5, 8, 6, 8);
-			SetCorner(f, 2, 1, 4, 4, 6);
-			Call(f, "IsWin");
-			Pump(() => a.Messages.Count == 3);
-			Assert.StartsWith("Вы выиграли!", a.Messages[2]);
+			Assert.StartsWith("Вы выиграли!", Outcome(f, a, far, middle));
 			Assert.True(Get<Timer>(f, "timer").Enabled);
 			Pump(() => Moves(f).Items.Count == 2 && Ai(f).Stopped);
 			Assert.StartsWith("1. ", (string)Moves(f).Items[1]);
