@@ -16,13 +16,13 @@ static class Ui
 	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
 	// Главное окно, как его создает Main, из папки с corner.exe и картинками.
-	public static MainForm Start(int depth = 3)
+	public static MainForm Start()
 	{
 		Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
 		Directory.CreateDirectory("save");
 		var f = new MainForm();
 		f.Show();
-		f.depth = depth; // как после настроек: быстрый просчет
+		f.depth = 3; // как после настроек: быстрый просчет
 		return f;
 	}
 
@@ -40,8 +40,6 @@ static class Ui
 	}
 
 	public static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, All).GetValue(o);
-
-	public static void Set(object o, string name, object value) => o.GetType().GetField(name, All).SetValue(o, value);
 
 	public static Turn Ai(MainForm f) => Get<Turn>(f, "aiturn");
 
