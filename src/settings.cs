@@ -456,6 +456,8 @@ namespace corner
 		{
 			int memLimit;
 			if (!int.TryParse(MemLimit.Text, out memLimit) || memLimit < 20) MemLimit.Text ="20";
+			int number;
+			if (!int.TryParse(depth.Text, out number) || !int.TryParse(enddepth.Text, out number) || !int.TryParse(ZevokPercent.Text, out number)) return; //не число - ввод не принимаем
 			mn.depth = int.Parse(depth.Text);
 			mn.enddepth = int.Parse(enddepth.Text); 
 			this.Close ();
@@ -537,7 +539,8 @@ namespace corner
 
 		private void enddepth_TextChanged(object sender, System.EventArgs e)
 		{
-			if ((enddepth.Text != "")&&(int.Parse(enddepth.Text) < 3))
+			int end;
+			if ((int.TryParse(enddepth.Text, out end))&&(end < 3))
 			{
 				enddepth.Text = "3";
 			}
@@ -551,8 +554,9 @@ namespace corner
 
 		private void MemLimit_TextChanged(object sender, System.EventArgs e)
 		{
+			int memLimit;
 			if (MemLimit.Text.Length > 3) MemLimit.Text = "32";
-			if (MemLimit.Text != "")
+			if (int.TryParse(MemLimit.Text, out memLimit))
 				MemLabel.Text = "При таком лимите можно просчитать до " + Convert.ToString((int.Parse(MemLimit.Text)-16)*80) + "k позиций";
 		}
 

@@ -206,6 +206,10 @@ namespace corner {
 		{
 			int a=0;
 			int b,c;
+			aiturn.StopCalculation(); //прежний просчет больше не нужен
+			ProgressTimer.Enabled=false;
+			ThreadTimer.Enabled=false;
+			StopTimer.Enabled=false;
 			//Erase array.
 			for (;a<=9;a++)
 			   for (b=0;b<=9;b++)
@@ -763,7 +767,11 @@ namespace corner {
 			if (!frm.Cancel)
 			   {
 			   PosLimit=(int.Parse(frm.MemLimit.Text)-16)*80*1000;
+			   aiturn.StopCalculation(); //прежний просчет не должен идти дальше
+			   Turn old=aiturn;
 			   aiturn=new Turn(this.PosLimit);
+			   aiturn.OneMode=old.OneMode;
+			   aiturn.endspiele=old.endspiele;
 			   if (frm.AutoSv.Checked) this.autosave=1;
 			   else this.autosave=2;
 			   this.aiturn.depth_limit=depth;
@@ -776,6 +784,16 @@ namespace corner {
 			        else if (frm.GamerGood.Checked) GamerStrength=3;
 				
 			   aiturn.SetZevok(Zevok,ZevokPercent);
+			   if (StopTimer.Enabled) //компьютер думал: просчет заново, с новыми настройками
+			      {
+			      aiturn.SetParams(compside,WhoThink,depth);
+			      int[,] ar=new int[10,10];
+			      for (int a=1;a<=8;a++)
+			        for (int b=1;b<=8;b++)
+			          ar[a,b]=desk[a,b,1];
+			      aiturn.SetStartPosition(ar);
+			      aiturn.StartCalculation();
+			      }
 			   }
 		}
 		private void menuSettings_Click(object sender, System.EventArgs e)
@@ -831,6 +849,10 @@ namespace corner {
 			if (Opendlg.ShowDialog()==DialogResult.OK)
 			      {
 					int a,b,c;
+					aiturn.StopCalculation(); //прежний просчет больше не нужен
+					ProgressTimer.Enabled=false;
+					ThreadTimer.Enabled=false;
+					StopTimer.Enabled=false;
 					System.IO.FileStream fs=new System.IO.FileStream(Opendlg.FileName,System.IO.FileMode.Open);
 					System.IO.BinaryReader breader=new System.IO.BinaryReader(fs,Encoding.UTF8);
 					this.humanside=breader.ReadInt32();

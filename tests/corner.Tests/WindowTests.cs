@@ -44,6 +44,15 @@ public class WindowTests
 			Assert.Equal(12, Count(f.desk, 1, 1, 4, 1, 3));
 			Move(f, 4, 3, 5, 3);
 			Assert.Equal("1. d6 - e6", Moves(f).Items[1]);
+
+			// Новая игра, пока компьютер думает: его ход не попадает на новую доску.
+			Assert.False(Ai(f).Stopped);
+			Menu(f, "menuStartWhite");
+			var end = DateTime.Now.AddSeconds(3);
+			Pump(() => DateTime.Now > end);
+			Assert.Equal(12, Count(f.desk, 1, 1, 4, 1, 3));
+			Assert.Equal(12, Count(f.desk, 2, 5, 8, 6, 8));
+			Assert.Single(Moves(f).Items);
 		}
 	}
 
@@ -134,6 +143,17 @@ public class WindowTests
 				Menu(f, "menuLoad");
 			Assert.Equal(saved, f.desk);
 			Assert.Equal(line, Moves(f).Items[1]);
+
+			// Загрузка, пока компьютер думает: его ход не попадает на загруженную доску.
+			f.depth = 100;
+			Move(f, 5, 3, 5, 4);
+			Assert.False(Ai(f).Stopped);
+			using (new Answer(Answer.File(Get<OpenFileDialog>(f, "Opendlg"), Path.GetFullPath("game.crs"))))
+				Menu(f, "menuLoad");
+			var end = DateTime.Now.AddSeconds(3);
+			Pump(() => DateTime.Now > end);
+			Assert.Equal(saved, f.desk);
+			Assert.Equal(2, Moves(f).Items.Count);
 			File.Delete("game.crs");
 		}
 	}
@@ -194,6 +214,60 @@ public class WindowTests
 			Assert.False(f.Zevok);
 			Assert.Equal("Петя", f.GamerName);
 			Assert.Same(ai, Ai(f));
+
+			// Не число в поле: OK не принимает ввод, окно не падает.
+			Exception error = null;
+			using (new Answer(d =>
+			{
+				try
+				{
+					Get<TextBox>(d, "MemLimit").Text = "x";
+					Get<TextBox>(d, "enddepth").Text = "x";
+					Ok(d);
+					Assert.True(d.Visible);
+					Get<TextBox>(d, "enddepth").Text = "5";
+					Get<TextBox>(d, "depth").Text = "";
+					Ok(d);
+					Assert.True(d.Visible);
+					Get<TextBox>(d, "depth").Text = "4";
+					Get<TextBox>(d, "ZevokPercent").Text = "x";
+					Ok(d);
+					Assert.True(d.Visible);
+					Get<TextBox>(d, "ZevokPercent").Text = "10";
+					Ok(d);
+				}
+				catch (Exception e)
+				{
+					error = e;
+					d.Close();
+				}
+			}))
+				Menu(f, "menuSettings");
+			Assert.Null(error);
+			Assert.Equal(4, f.depth);
+			Assert.Equal(5, f.enddepth);
+			Assert.Equal(10, f.ZevokPercent);
+			Assert.Equal((20 - 16) * 80000, f.PosLimit);
+
+			// OK, пока компьютер думает: прежний просчет остановлен, компьютер делает настоящий ход.
+			f.depth = 100;
+			Move(f, 4, 3, 5, 3);
+			var thinking = Ai(f);
+			Assert.False(thinking.Stopped);
+			using (new Answer(Ok))
+				Menu(f, "menuSettings");
+			Assert.False(Get<System.Threading.Thread>(thinking, "th").IsAlive);
+			AwaitComputer(f);
+			Assert.Matches(@"^1\. d6 - e6 <-> [a-h][1-8] - [a-h][1-8]$", (string)Moves(f).Items[1]);
+			Assert.Equal(12, Count(f.desk, 2, 1, 8, 1, 8));
+
+			// Игра компьютера в одиночку и эндшпиль не теряются.
+			Ai(f).OneMode = true;
+			Ai(f).endspiele[2] = true;
+			using (new Answer(Ok))
+				Menu(f, "menuSettings");
+			Assert.True(Ai(f).OneMode);
+			Assert.True(Ai(f).endspiele[2]);
 		}
 	}
 
