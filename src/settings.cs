@@ -443,6 +443,7 @@ namespace corner
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Настройки";
 			this.Load += new System.EventHandler(this.settings_Load);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.settings_FormClosing);
 			this.groupCalculation.ResumeLayout(false);
 			this.groupDifficulty.ResumeLayout(false);
 			this.groupOther.ResumeLayout(false);
@@ -456,11 +457,22 @@ namespace corner
 		{
 			int memLimit;
 			if (!int.TryParse(MemLimit.Text, out memLimit) || memLimit < 20) MemLimit.Text ="20";
-			int number;
-			if (!int.TryParse(depth.Text, out number) || !int.TryParse(enddepth.Text, out number) || !int.TryParse(ZevokPercent.Text, out number)) return; //не число - ввод не принимаем
+			if (!NumbersEntered()) return; //не число - ввод не принимаем
 			mn.depth = int.Parse(depth.Text);
 			mn.enddepth = int.Parse(enddepth.Text); 
 			this.Close ();
+		}
+
+		// Глубина, глубина эндшпиля и процент зевков - числа.
+		private bool NumbersEntered()
+		{
+			int number;
+			return int.TryParse(depth.Text, out number) && int.TryParse(enddepth.Text, out number) && int.TryParse(ZevokPercent.Text, out number);
+		}
+
+		private void settings_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+		{
+			if ((this.DialogResult == DialogResult.OK) && !NumbersEntered()) e.Cancel = true; //OK с не числом - окно остается открытым
 		}
 
 		private void buttonCancel_Click(object sender, System.EventArgs e)

@@ -764,7 +764,7 @@ namespace corner {
 		{
 			settings frm=new settings(this);
 			frm.ShowDialog(this);
-			if (!frm.Cancel)
+			if (!frm.Cancel && frm.DialogResult==DialogResult.OK) //окно, закрытое крестиком, - как Отмена
 			   {
 			   PosLimit=(int.Parse(frm.MemLimit.Text)-16)*80*1000;
 			   aiturn.StopCalculation(); //прежний просчет не должен идти дальше

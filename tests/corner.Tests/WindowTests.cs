@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -215,27 +216,18 @@ public class WindowTests
 			Assert.Equal("Петя", f.GamerName);
 			Assert.Same(ai, Ai(f));
 
-			// Не число в поле: OK не принимает ввод, окно не падает.
+			// Не число в поле: OK не принимает ввод, окно остается открытым и не падает; по шагу на каждый показ.
 			Exception error = null;
+			var steps = new Queue<Action<Form>>(new Action<Form>[]
+			{
+				d => { Get<TextBox>(d, "MemLimit").Text = "x"; Get<TextBox>(d, "enddepth").Text = "x"; Ok(d); },
+				d => { Get<TextBox>(d, "enddepth").Text = "5"; Get<TextBox>(d, "depth").Text = ""; Ok(d); },
+				d => { Get<TextBox>(d, "depth").Text = "4"; Get<TextBox>(d, "ZevokPercent").Text = "x"; Ok(d); },
+				d => { Get<TextBox>(d, "ZevokPercent").Text = "10"; Ok(d); },
+			});
 			using (new Answer(d =>
 			{
-				try
-				{
-					Get<TextBox>(d, "MemLimit").Text = "x";
-					Get<TextBox>(d, "enddepth").Text = "x";
-					Ok(d);
-					Assert.True(d.Visible);
-					Get<TextBox>(d, "enddepth").Text = "5";
-					Get<TextBox>(d, "depth").Text = "";
-					Ok(d);
-					Assert.True(d.Visible);
-					Get<TextBox>(d, "depth").Text = "4";
-					Get<TextBox>(d, "ZevokPercent").Text = "x";
-					Ok(d);
-					Assert.True(d.Visible);
-					Get<TextBox>(d, "ZevokPercent").Text = "10";
-					Ok(d);
-				}
+				try { steps.Dequeue()(d); }
 				catch (Exception e)
 				{
 					error = e;
@@ -243,11 +235,24 @@ public class WindowTests
 				}
 			}))
 				Menu(f, "menuSettings");
+			Assert.Empty(steps);
 			Assert.Null(error);
 			Assert.Equal(4, f.depth);
 			Assert.Equal(5, f.enddepth);
 			Assert.Equal(10, f.ZevokPercent);
 			Assert.Equal((20 - 16) * 80000, f.PosLimit);
+
+			// Окно, закрытое крестиком, - как Отмена, даже с не числами в полях.
+			using (new Answer(d =>
+			{
+				Get<TextBox>(d, "MemLimit").Text = "5";
+				Get<TextBox>(d, "ZevokPercent").Text = "x";
+				Get<TextBox>(d, "NameBox").Text = "Вася";
+				d.Close();
+			}))
+				Menu(f, "menuSettings");
+			Assert.Equal((20 - 16) * 80000, f.PosLimit);
+			Assert.Equal("Петя", f.GamerName);
 
 			// OK, пока компьютер думает: прежний просчет остановлен, компьютер делает настоящий ход.
 			f.depth = 100;
