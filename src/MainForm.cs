@@ -151,8 +151,8 @@ namespace corner {
 
 		private bool ValidateTurn(int x1, int y1, int x2, int y2, int v_desk)
 		{
-			int u=Math.Abs(x2-x1)+Math.Abs(y2-y1);
-			if (u==2)
+			int distance=Math.Abs(x2-x1)+Math.Abs(y2-y1);
+			if (distance==2)
 			   {
 				if ((x2-x1==-2) && (desk[x1-1,y1,v_desk]!=0)) 
 				  return true;
@@ -555,8 +555,8 @@ namespace corner {
 				 }
 				this.aiturn.BestTurnPath[0].x=x1;
 				this.aiturn.BestTurnPath[0].y=y1;
-				int uh=Math.Abs((int) this.lightpos[0].x-(int) this.lightpos[1].x)+Math.Abs((int) this.lightpos[0].y-(int) this.lightpos[1].y);
-				if (uh==1)
+				int distance=Math.Abs((int) this.lightpos[0].x-(int) this.lightpos[1].x)+Math.Abs((int) this.lightpos[0].y-(int) this.lightpos[1].y);
+				if (distance==1)
 				{
 				this.LightPath[1].x=this.lightpos[1].x;
 				LightPath[1].y=lightpos[1].y;
@@ -717,7 +717,7 @@ namespace corner {
 		private void SaveGame(string fn)
 		{
 			int a,b;
-			string ways;
+			string path;
 			System.IO.FileStream fs;
 			System.IO.BinaryWriter bwriter;
 			if (fn=="")
@@ -728,8 +728,8 @@ namespace corner {
 			  }
 			if ((fn!="") || (Savedlg.ShowDialog()==DialogResult.OK))
 			   {
-			   if (fn!="") ways=fn; else ways=Savedlg.FileName;
-			   fs=new System.IO.FileStream(ways,System.IO.FileMode.Create);
+			   if (fn!="") path=fn; else path=Savedlg.FileName;
+			   fs=new System.IO.FileStream(path,System.IO.FileMode.Create);
 			   bwriter=new System.IO.BinaryWriter(fs,Encoding.UTF8);
 			   bwriter.Write(this.humanside);
 			   bwriter.Write(this.depth);
@@ -944,10 +944,10 @@ namespace corner {
 			this.listBox1.Items.Clear();
 			            for (size=1;size<=best[0,0];size++)
 			              {
-			              int u1,u2,u3,u4;
-			              this.aiturn.ReConvert8(out u1,out u2,out u3,out u4,best[size,0]);
-						  this.listBox1.Items.Add(this.Letter_ChessNumber(u1)+"-"+Convert.ToString(9-u2)+" "+
-							                     this.Letter_ChessNumber(u3)+"-"+Convert.ToString(9-u4)+"  "+
+			              int x1,y1,x2,y2;
+			              this.aiturn.ReConvert8(out x1,out y1,out x2,out y2,best[size,0]);
+						  this.listBox1.Items.Add(this.Letter_ChessNumber(x1)+"-"+Convert.ToString(9-y1)+" "+
+							                     this.Letter_ChessNumber(x2)+"-"+Convert.ToString(9-y2)+"  "+
 							                     best[size,2].ToString());
 			              }
 			this.Update();
@@ -961,10 +961,10 @@ namespace corner {
 			this.listBox1.Items.Clear();
 			            for (size=1;size<=best[0,0];size++)
 			              {
-			              int u1,u2,u3,u4;
-			              this.aiturn.ReConvert8(out u1,out u2,out u3,out u4,best[size,0]);
-						  this.listBox1.Items.Add(this.Letter_ChessNumber(u1)+"-"+Convert.ToString(9-u2)+" "+
-							  this.Letter_ChessNumber(u3)+"-"+Convert.ToString(9-u4)+"  "+
+			              int x1,y1,x2,y2;
+			              this.aiturn.ReConvert8(out x1,out y1,out x2,out y2,best[size,0]);
+						  this.listBox1.Items.Add(this.Letter_ChessNumber(x1)+"-"+Convert.ToString(9-y1)+" "+
+							  this.Letter_ChessNumber(x2)+"-"+Convert.ToString(9-y2)+"  "+
 							 best[size,2].ToString());
 			              }
 			this.Update();
@@ -981,26 +981,26 @@ namespace corner {
 				 for (j=1;j<=8;j++) 
 					 ar[i,j]=this.desk[i,j,1];
 			   this.aiturn.SetStartPosition(ar);
-			   int u1,u2,u3,u4;
-			   this.aiturn.ReConvert8(out u1,out u2,out u3,out u4, aiturn.ReturnBestTurn());
+			   int x1,y1,x2,y2;
+			   this.aiturn.ReConvert8(out x1,out y1,out x2,out y2, aiturn.ReturnBestTurn());
 			   for (size=0;size<=19;size++)
 				 {
 				 this.aiturn.BestTurnPath[size].x=0; 
 				 this.aiturn.BestTurnPath[size].y=0;
 				 }
-			   this.aiturn.BestTurnPath[0].x=u1;
-			   this.aiturn.BestTurnPath[0].y=u2;
-			   int uh=Math.Abs(u3-u1)+Math.Abs(u4-u2);
-			   if (uh==1)
+			   this.aiturn.BestTurnPath[0].x=x1;
+			   this.aiturn.BestTurnPath[0].y=y1;
+			   int distance=Math.Abs(x2-x1)+Math.Abs(y2-y1);
+			   if (distance==1)
 				 {
-				 LightPath[1].x=u3;
-				 LightPath[1].y=u4;
+				 LightPath[1].x=x2;
+				 LightPath[1].y=y2;
 				 LightPath[2].x=-1;
 				 }
 			   else 
 				 {
 				 this.aiturn.EraseArray();
-				 this.aiturn.SelectTurnPath(u1,u2,u3,u4,0,0);
+				 this.aiturn.SelectTurnPath(x1,y1,x2,y2,0,0);
 				 this.LightPath=aiturn.BestTurnPath;
 				 }
 			   this.lightpos[0].x=0;
@@ -1017,9 +1017,9 @@ namespace corner {
 			   this.listBox1.Items.Clear();
 			   for (size=1;size<=best[0,0];size++)
 			     {
-				  this.aiturn.ReConvert8(out u1,out u2,out u3,out u4,best[size,0]);
-				  this.listBox1.Items.Add(this.Letter_ChessNumber(u1)+"-"+Convert.ToString(9-u2)+" "+
-					                              this.Letter_ChessNumber(u3)+"-"+Convert.ToString(9-u4)+"  "+
+				  this.aiturn.ReConvert8(out x1,out y1,out x2,out y2,best[size,0]);
+				  this.listBox1.Items.Add(this.Letter_ChessNumber(x1)+"-"+Convert.ToString(9-y1)+" "+
+					                              this.Letter_ChessNumber(x2)+"-"+Convert.ToString(9-y2)+"  "+
 					                              best[size,2].ToString());
 			      }
 			   this.Undobutton.Visible=true;

@@ -6,7 +6,7 @@ namespace corner
 	{
 		#region Переменные.
 		// Максимальное количество учитываемых вариантов.
-		private int			MaxDepth;
+		private int			MaxVariants;
 		// Узлы дерева. 
 		// 1 - совершенный ход, не нулевой - куда совершен.
 		// 2 - родительский ход.
@@ -260,8 +260,8 @@ namespace corner
 		public Turn(int MaxMem)
 		{
 			int		a,b,side;
-			MaxDepth=MaxMem;
-			TurnTree=new int[MaxDepth,3];
+			MaxVariants=MaxMem;
+			TurnTree=new int[MaxVariants,3];
 			Positions=new int[8+1+1,8+1+1,8+1+1];
 			PositionsCount=0;
 			TreeLevels=new int[99+1];
@@ -292,10 +292,10 @@ namespace corner
 		public Turn (int[,]StartDesk, int side, int WhoTurn, int MaxMem)
 		{
 			int		a,b,c;
-			MaxDepth=MaxMem;
-			TurnTree=new int[MaxDepth,3];
+			MaxVariants=MaxMem;
+			TurnTree=new int[MaxVariants,3];
 			Positions=new int[10,10,10];
-			PositionsWeight=new int[MaxDepth];
+			PositionsWeight=new int[MaxVariants];
 			PositionsCount=0;
 			for (a=1;a<=8;a++)
 				for (b=1;b<=8;b++)
@@ -346,7 +346,7 @@ namespace corner
 			// Очистим дерево от предыдущих вычислений.
 			LevelCount=0;
 			TurnTree[0,0]=0; TurnTree[0,1]=0;
-			for (a=0;a<=MaxDepth-1;a++)
+			for (a=0;a<=MaxVariants-1;a++)
 			{
 				TurnTree[a,0]=0;  TurnTree[a,1]=0;
 				TurnTree[a,2]=0;
@@ -398,7 +398,7 @@ namespace corner
 						Stopped=true;
 						break;
 					}
-					if (WriteIndex>MaxDepth/6)
+					if (WriteIndex>MaxVariants/6)
 					{
 						Stopped=true;
 						break;
@@ -498,7 +498,7 @@ namespace corner
 		// Подбор ходов		
 		private int[] PossibleTurns(int posnum, int side)
 		{
-			int		x,y,turn,j,ley;
+			int		x,y,turn,j,gain;
 			int[]	Turns=new int[5*96];
 			Position[]	Pawns=new Position[51+1];
 			
@@ -543,7 +543,7 @@ namespace corner
 			#endregion
 
 			// Подбор ходов.
-			int parpawns=0;
+			int goodjumps=0;
 			int turn2;
 			turn=-1;
 			turn2=-1;
@@ -556,20 +556,20 @@ namespace corner
 						turn=-1;
 						while(Pawns[turn=turn+1].x!=-1)
 						{
-                            ley=PawnWeight(Pawns[turn].x,Pawns[turn].y,side)-PawnWeight(x,y,side)+(side==1? (Pawns[turn].x-x+(Pawns[turn].y-y)) / 2 : -(Pawns[turn].x-x+(Pawns[turn].y-y)) / 2);
+                            gain=PawnWeight(Pawns[turn].x,Pawns[turn].y,side)-PawnWeight(x,y,side)+(side==1? (Pawns[turn].x-x+(Pawns[turn].y-y)) / 2 : -(Pawns[turn].x-x+(Pawns[turn].y-y)) / 2);
 							if (side==myside && endspiele[myside]==true && isEndSpiele==false)
 							{
 								if (WinningArea(x,y,myside) && !WinningArea(Pawns[turn].x, Pawns[turn].y, myside))
 								{
-									ley=-10;
+									gain=-10;
 								}
-								else if (!WinningArea(x,y,myside) && ley<-1)
+								else if (!WinningArea(x,y,myside) && gain<-1)
 								{
-									ley=-10;
+									gain=-10;
 								}
-								else ley=10;
+								else gain=10;
 							}
-							if (ley>=0 || ((ley>=-1) && endspiele[myside]==true))
+							if (gain>=0 || ((gain>=-1) && endspiele[myside]==true))
 							{
 								// Если ход на соседний квадрат.
 								if (Math.Abs(Pawns[turn].x-x)+Math.Abs(Pawns[turn].y-y)==1)
@@ -596,7 +596,7 @@ namespace corner
 									{
 										if (endspiele[myside]==false && Zevok==false)
 										{
-											if (ley>=4) parpawns++;
+											if (gain>=4) goodjumps++;
 										}
 										// Запишем ход его в массив.
 										turn2=turn2+1;
@@ -612,7 +612,7 @@ namespace corner
 			Turns[turn2]=-1;
 			
 			// Если найдено не меньше двух выгодных прыжков, оставляем только выгодные ходы.
-			if (parpawns>=2)
+			if (goodjumps>=2)
 			{
 				turn2=-1;
 				j=-1;
@@ -622,8 +622,8 @@ namespace corner
 					// Высвечиваем его ход:
 					int a1, b1, a2, b2;
 					ReConvert8(out a1, out b1, out a2, out b2, Turns[turn2]);
-					ley=PawnWeight(a2,b2,side)-PawnWeight(a1,b1,side)+(side==1? (a2-a1+(b2-b1)) / 2 : -(a2-a1+(b2-b1)) / 2);
-					if (ley>=4)
+					gain=PawnWeight(a2,b2,side)-PawnWeight(a1,b1,side)+(side==1? (a2-a1+(b2-b1)) / 2 : -(a2-a1+(b2-b1)) / 2);
+					if (gain>=4)
 					{
 						Turns[j=j+1]=Turns[turn2];
 					}
@@ -929,9 +929,8 @@ namespace corner
 
 		#region Выигрыш за 1 ход.
 		// Проверяет, если ход выигрышный для данной шашки.
-		private bool IfWin(int x1, int y1, int x2, int y2, int v_desk, int side)
+		private bool IfWin(int x1, int y1, int x2, int y2, int posnum, int side)
 		{
-			// v_desk - номер позиции.
 			int x,y;
 			int cntpawn=1;
 			if (side==1)
@@ -943,7 +942,7 @@ namespace corner
 						for (y=6;y<=8;y++)
 						{
 							if (x==x1 && y==y1) return false;
-							if (Positions[v_desk,x,y]==side) cntpawn++;
+							if (Positions[posnum,x,y]==side) cntpawn++;
 						}
 					}
 					if (cntpawn>11) return true;
@@ -959,7 +958,7 @@ namespace corner
 						{
 							if (x==x1 && y==y1) return false;
 
-							if (Positions[v_desk,x,y]==side) cntpawn++;
+							if (Positions[posnum,x,y]==side) cntpawn++;
 						}
 					}
 					if (cntpawn>11) return true;

@@ -55,7 +55,7 @@ namespace corner
 				int[] turns=PossibleTurns(1,side);
 				for (a=0;turns[a]!=-1;a++)
 				{
-					if (Stopped || WriteIndex>=MaxDepth-1)
+					if (Stopped || WriteIndex>=MaxVariants-1)
 					{
 						NotComplete=true;
 						break;
