@@ -128,8 +128,7 @@ namespace corner {
 		}
 		private string Letter_ChessNumber(int n)
 		{
-			int a=n;
-			switch (a) {
+			switch (n) {
 				case 1: return("a");
 				case 2: return "b";
 				case 3: return "c";
@@ -555,7 +554,7 @@ namespace corner {
 				 }
 				this.aiturn.BestTurnPath[0].x=x1;
 				this.aiturn.BestTurnPath[0].y=y1;
-				int distance=Math.Abs((int) this.lightpos[0].x-(int) this.lightpos[1].x)+Math.Abs((int) this.lightpos[0].y-(int) this.lightpos[1].y);
+				int distance=Math.Abs(this.lightpos[0].x-this.lightpos[1].x)+Math.Abs(this.lightpos[0].y-this.lightpos[1].y);
 				if (distance==1)
 				{
 				this.LightPath[1].x=this.lightpos[1].x;
@@ -957,7 +956,7 @@ namespace corner {
 		{
 			int size;
 			int[,] best=this.aiturn.ReturnTree(1);
-			this.ProgressLabel.Text=this.aiturn.depth.ToString()+"/"+Convert.ToString(Math.Floor((double) this.aiturn.progress/this.aiturn.progresstotal*100))+"%";
+			this.ProgressLabel.Text=this.aiturn.depth.ToString()+"/"+Convert.ToString(Math.Floor(this.aiturn.progress/this.aiturn.progresstotal*100))+"%";
 			this.listBox1.Items.Clear();
 			            for (size=1;size<=best[0,0];size++)
 			              {

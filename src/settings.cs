@@ -569,7 +569,7 @@ namespace corner
 			int memLimit;
 			if (MemLimit.Text.Length > 3) MemLimit.Text = "32";
 			if (int.TryParse(MemLimit.Text, out memLimit))
-				MemLabel.Text = "При таком лимите можно просчитать до " + Convert.ToString((int.Parse(MemLimit.Text)-16)*80) + "k позиций";
+				MemLabel.Text = "При таком лимите можно просчитать до " + Convert.ToString((memLimit-16)*80) + "k позиций";
 		}
 
 		private void VeryEasy_CheckedChanged(object sender, System.EventArgs e)
