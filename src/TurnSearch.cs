@@ -138,7 +138,8 @@ namespace corner
 					return turns[a];
 				}
 				weight=PosWeight(posnum+1,x1,y1,x2,y2);
-				if (depth>1 && !Stopped && EndSpieleTurn(side,posnum+1,depth-1,enddepth)!=0)
+				// Глубже последней доски Positions не идем.
+				if (depth>1 && posnum+2<Positions.GetLength(0) && !Stopped && EndSpieleTurn(side,posnum+1,depth-1,enddepth)!=0)
 					weight=BestTurnWeight;
 				if (best==0 || weight>bestweight)
 				{

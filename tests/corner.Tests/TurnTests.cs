@@ -89,6 +89,17 @@ public class TurnTests
 		Assert.True(t.endspiele[2]);
 		Assert.Equal((4, 4, 4, 3), Best(t));
 		Assert.True(t.ReturnBestTurnWeight() >= 5000);
+
+		// Глубина эндшпиля больше досок Positions: поиск не падает, остановленный, как по ThreadTimer, дает выигрышный ход.
+		var deep = new Turn(1000000);
+		deep.SetParams(2, 2, 100);
+		deep.enddepth = 31;
+		deep.SetStartPosition(EndDesk());
+		deep.StartCalculation();
+		Thread.Sleep(500);
+		Assert.False(deep.Stopped);
+		deep.StopCalculation();
+		Assert.Equal((4, 4, 4, 3), Best(deep));
 	}
 
 	[Fact]
