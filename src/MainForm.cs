@@ -818,6 +818,7 @@ namespace corner {
 			ProgressLabel.Visible=true;
 			Update();
 			WhoThink=compside;
+			t1=System.DateTime.Now;
 			aiturn.SetParams(compside,WhoThink,depth);
 			int a,b;
 			int[,] ar=new int[10,10];

@@ -104,6 +104,7 @@ public class WindowTests
 			Assert.IsType<settings>(Assert.Single(a.Dialogs));
 			Assert.StartsWith("1. ", (string)Moves(f).Items[1]);
 			Assert.Equal(11, Count(f.desk, 1, 1, 4, 1, 3));
+			Assert.Matches(@"^0:0\d\.\d{3}$", Get<Label>(f, "Infolabel").Text); // время хода, а не часы
 			Move(f, 5, 6, 5, 5);
 			Assert.Contains(" <-> e3 - e4", (string)Moves(f).Items[1]);
 		}
