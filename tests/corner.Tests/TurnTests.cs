@@ -24,7 +24,8 @@ public class TurnTests
 	// Начальная расстановка.
 	static int[,] StartDesk() => Corners(1, 2);
 
-	static Turn Think(int[,] desk, int side = 2, int depth = 100, int mem = 1000000, Action<Turn> setup = null)
+	// stopAfter - остановить просчет через столько миллисекунд, как его останавливает ThreadTimer.
+	static Turn Think(int[,] desk, int side = 2, int depth = 100, int mem = 1000000, Action<Turn> setup = null, int stopAfter = 0)
 	{
 		var t = new Turn(mem);
 		t.SetParams(side, side, depth);
@@ -32,6 +33,12 @@ public class TurnTests
 		setup?.Invoke(t);
 		t.SetStartPosition(desk);
 		t.StartCalculation();
+		if (stopAfter > 0)
+		{
+			Thread.Sleep(stopAfter);
+			Assert.False(t.Stopped);
+			t.StopCalculation();
+		}
 		var end = DateTime.Now.AddSeconds(60);
 		while (!t.Stopped) { Assert.True(DateTime.Now < end); Thread.Sleep(10); }
 		t.StopCalculation();
@@ -91,14 +98,7 @@ public class TurnTests
 		Assert.True(t.ReturnBestTurnWeight() >= 5000);
 
 		// Глубина эндшпиля больше досок Positions: поиск не падает, остановленный, как по ThreadTimer, дает выигрышный ход.
-		var deep = new Turn(1000000);
-		deep.SetParams(2, 2, 100);
-		deep.enddepth = 31;
-		deep.SetStartPosition(EndDesk());
-		deep.StartCalculation();
-		Thread.Sleep(500);
-		Assert.False(deep.Stopped);
-		deep.StopCalculation();
+		var deep = Think(EndDesk(), setup: a => a.enddepth = 31, stopAfter: 500);
 		Assert.Equal((4, 4, 4, 3), Best(deep));
 	}
 
