@@ -106,6 +106,10 @@ sealed class Answer : IDisposable
 	public static Action<Form> File(FileDialog dlg, string name) => form =>
 	{
 		const BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+		// Папка файла, как ее выбрал бы игрок: Mono открывает диалог в последней папке из ~/.mono/mwf_config,
+		// а если ее уже нет, то в ~/Desktop, и без такой папки кнопка сохранения показывает сообщение изнутри этого таймера.
+		var view = typeof(FileDialog).GetField("mwfFileView", own).GetValue(dlg);
+		view.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(view, new object[] { null, Path.GetDirectoryName(name) });
 		((Control)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dlg)).Text = name;
 		((Button)typeof(FileDialog).GetField("openSaveButton", own).GetValue(dlg)).PerformClick();
 	};
